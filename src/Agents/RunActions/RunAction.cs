@@ -1,0 +1,62 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+using Taldatia.Agents.RunActions.RunActionParts;
+
+namespace Taldatia.Agents.RunActions
+{
+	/// <summary>
+	/// An action carried out by an agent: it walks to its destination, then runs its parts in
+	/// order. A reset clears the parts and starts again from the walk.
+	/// </summary>
+	public abstract class RunAction
+	{
+		protected Character agent;
+		protected List<RunActionPart> parts = new List<RunActionPart>();
+		private bool reset;
+
+		public Vector3 Destination { get; protected set; }
+
+		protected RunAction(Character agent)
+		{
+			this.agent = agent;
+		}
+
+		/// <summary>
+		/// Chooses the destination before each walk
+		/// </summary>
+		protected virtual void Prepare()
+		{
+			Destination = agent.transform.position;
+		}
+
+		/// <summary>
+		/// A reset action starts again unless it is over
+		/// </summary>
+		protected virtual bool IsOver => false;
+
+		public virtual IEnumerator Run()
+		{
+			do
+			{
+				reset = false;
+				parts.ForEach(p => p.Reset());
+				Prepare();
+
+				agent.GetComponent<NavMeshAgent>().SetDestination(Destination);
+				yield return new WaitUntil(() => Vector2.Distance(agent.transform.position, Destination) < 0.1f);
+
+				foreach (RunActionPart part in parts)
+				{
+					yield return part.Run();
+					if (reset)
+						break;
+				}
+			}
+			while (reset && !IsOver);
+		}
+
+		public void Reset() => reset = true;
+	}
+}

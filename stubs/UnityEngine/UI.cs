@@ -1,0 +1,84 @@
+// Plain stand-in for Unity's UnityEngine.Events and UnityEngine.UI, written for this project.
+// UI components hold state only; nothing is laid out or drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public abstract class UnityEventBase { }
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) => calls.Add(call);
+		public void RemoveListener(UnityAction call) => calls.Remove(call);
+		public void RemoveAllListeners() => calls.Clear();
+
+		/// <summary>Calls every listener, in the order they were added.</summary>
+		public void Invoke()
+		{
+			foreach (UnityAction call in calls.ToArray())
+				call();
+		}
+	}
+}
+
+namespace UnityEngine.UI
+{
+	[RequireComponent(typeof(RectTransform))]
+	public abstract class Graphic : Behaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
+	}
+
+	public abstract class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text { get; set; } = "";
+	}
+
+	public class Image : MaskableGraphic
+	{
+		float fill = 1f;
+
+		public Sprite sprite { get; set; }
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
+	}
+
+	public class Selectable : Behaviour
+	{
+		public bool interactable { get; set; } = true;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : Events.UnityEvent { }
+
+		ButtonClickedEvent clicked = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get => clicked; set => clicked = value; }
+
+		/// <summary>Stand-in: a user's click; invokes onClick when the button is active, enabled and interactable.</summary>
+		public bool Click()
+		{
+			if (!isActiveAndEnabled || !interactable)
+				return false;
+			onClick.Invoke();
+			return true;
+		}
+	}
+
+	[RequireComponent(typeof(RectTransform))]
+	public class ScrollRect : Behaviour
+	{
+		public RectTransform content { get; set; }
+	}
+
+	[RequireComponent(typeof(RectTransform))]
+	public abstract class LayoutGroup : Behaviour { }
+
+	public class VerticalLayoutGroup : LayoutGroup { }
+}
