@@ -10,7 +10,7 @@ namespace Taldatia.Environment
 	public class FarmersFieldManager : MonoBehaviour
 	{
 		[SerializeField]
-		private int maxWorkersPerField = 2;
+		private int maxWorkersPerField = 3;
 
 		private readonly Dictionary<Transform, int> workers = new Dictionary<Transform, int>();
 

@@ -34,11 +34,19 @@ namespace Taldatia.UI
 
 		public bool IsOpened => gameObject.activeSelf;
 
+		protected override void Start()
+		{
+			base.Start();
+			Refresh();
+		}
+
 		/// <summary>
 		/// Lists the player's props with their counts, shown while it carries something
 		/// </summary>
 		public void Refresh()
 		{
+			gameObject.SetActive(player.inventory.Content.Count > 0);
+
 			foreach (Transform child in content)
 				Destroy(child.gameObject);
 
@@ -49,7 +57,6 @@ namespace Taldatia.UI
 				item.GetComponentInChildren<TextMeshProUGUI>().text = prop.Key.Name + " x" + prop.Value;
 			}
 
-			gameObject.SetActive(player.inventory.Content.Count > 0);
 		}
 	}
 }
