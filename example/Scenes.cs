@@ -42,22 +42,21 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Sets a field, private ones and those of base types included, as the inspector does; a
-		/// Type as target sets a static field
+		/// Sets a field, private ones and those of base types included, as the inspector does
 		/// </summary>
 		public static void Set(object target, string field, object value)
 		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType)
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				FieldInfo f = t.GetField(field, flags);
 				if (f != null)
 				{
-					f.SetValue(f.IsStatic ? null : target, value);
+					f.SetValue(target, value);
 					return;
 				}
 			}
-			throw new MissingFieldException((target as Type ?? target.GetType()).Name, field);
+			throw new MissingFieldException(target.GetType().Name, field);
 		}
 
 		private static GameObject Make(string name, Transform parent, params Type[] components)
@@ -103,6 +102,10 @@ namespace Example
 				GameObject p = Ui("ChoicesPopup", null, typeof(Image), typeof(ChoicesPopup));
 				Set(p.GetComponent<ChoicesPopup>(), "buttonPrefab", button);
 				Set(p.GetComponent<ChoicesPopup>(), "list", Ui("Liste", p.transform, typeof(VerticalLayoutGroup)).GetComponent<VerticalLayoutGroup>());
+				// The popup's own close button, wired in the editor
+				GameObject close = Ui("Fermer", p.transform, typeof(Image), typeof(Button));
+				Tmp("Texte", close.transform, "Fermer");
+				close.GetComponent<Button>().onClick.AddPersistentListener(p.GetComponent<ChoicesPopup>().Close);
 				return p;
 			});
 			effectCanvas = Prefab(() =>
@@ -164,6 +167,21 @@ namespace Example
 			Set(buildingViewer, "characterPrefab", buildingCharacter);
 			viewer.SetActive(false);
 
+			// Characters, before the places so that one standing on a field is pointed first
+			Player player = Character<Player>("Joueur", 45, 38, 12);
+			Transform bars = player.transform.GetChild(1);
+			Set(player, "hungerBar", Make("Faim", bars, typeof(SpriteRenderer)).transform);
+			Set(player, "physicalHealthBar", Make("Santé", bars, typeof(SpriteRenderer)).transform);
+			Set(player, "mentalHealthBar", Make("Moral", bars, typeof(SpriteRenderer)).transform);
+			Character<Farmer>("Fermier1", 24, 22, 0);
+			Character<Farmer>("Fermier2", 26, 22, 0);
+			Character<Farmer>("Fermier3", 25, 28, 0);
+			Set(Character<IntelligentNoble>("Noble", 78, 55, 30), "farmersOpinion", 0.2f);
+			Set(Character<King>("Roi", 80, 62, 100), "strength", 8f);
+			Set(Character<Soldier>("Soldat", 76, 58), "strength", 12f);
+			Set(Character<RandomMover>("Vagabond1", 60, 30), "moveInCastle", false);
+			Set(Character<RandomMover>("Vagabond2", 82, 58), "moveInCastle", true);
+
 			Castle castle = Building<Castle>("Château", 80, 60, buildingViewer);
 			Farm farm = Building<Farm>("Ferme", 25, 25, buildingViewer);
 
@@ -181,21 +199,6 @@ namespace Example
 			Set(localizer, "farm", farm);
 			Set(localizer, "farmersFieldManager", fields.GetComponent<FarmersFieldManager>());
 			Set(localizer, "marketManager", market.GetComponent<MarketManager>());
-
-			// Characters
-			Player player = Character<Player>("Joueur", 45, 38, 12);
-			Transform bars = player.transform.GetChild(1);
-			Set(player, "hungerBar", Make("Faim", bars, typeof(SpriteRenderer)).transform);
-			Set(player, "physicalHealthBar", Make("Santé", bars, typeof(SpriteRenderer)).transform);
-			Set(player, "mentalHealthBar", Make("Moral", bars, typeof(SpriteRenderer)).transform);
-			Character<Farmer>("Fermier1", 24, 22, 0);
-			Character<Farmer>("Fermier2", 26, 22, 0);
-			Character<Farmer>("Fermier3", 25, 28, 0);
-			Character<IntelligentNoble>("Noble", 78, 55, 30);
-			Set(Character<King>("Roi", 80, 62, 100), "strength", 8f);
-			Set(Character<Soldier>("Soldat", 76, 58), "strength", 12f);
-			Set(Character<RandomMover>("Vagabond1", 60, 30), "moveInCastle", false);
-			Set(Character<RandomMover>("Vagabond2", 82, 58), "moveInCastle", true);
 
 			// Inventory panel, bottom right, hidden while empty
 			GameObject inventory = Ui("Inventaire", ui.transform, typeof(InventoryViewer));

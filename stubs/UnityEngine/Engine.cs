@@ -391,7 +391,8 @@ namespace UnityEngine
 		// Copies fields as Unity's serialisation leaves them in a clone: values, strings and object references
 		// (pointed at the clone's counterparts), arrays and lists in new containers; UnityEvents, delegates,
 		// readonly and [NonSerialized] fields, and other reference types keep the clone's own initial value
-		// (an other reference type is shared only when the clone's own initial value is null).
+		// (an other reference type is shared only when the clone's own initial value is null); a UnityEvent's
+		// persistent listeners are kept, pointed at the clone.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			object Repoint(object v) => v is Object o && map.TryGetValue(o, out Object r) ? r : v;
@@ -402,7 +403,11 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)
 						|| typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
+					{
+						if (f.GetValue(from) is Events.UnityEvent listeners && f.GetValue(to) is Events.UnityEvent copied)
+							copied.CopyPersistent(listeners, Repoint);
 						continue;
+					}
 					object v = f.GetValue(from);
 					object copy;
 					if (v == null || v is string || v is Object || f.FieldType.IsValueType)

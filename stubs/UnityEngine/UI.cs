@@ -1,6 +1,8 @@
 // Plain stand-in for Unity's UnityEngine.Events and UnityEngine.UI, written for this project.
 // UI components hold state only; nothing is laid out or drawn.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -11,6 +13,16 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
+		readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
+
+		/// <summary>Stand-in for a listener set in the editor on a script of the same object: Instantiate keeps it, pointed at the clone.</summary>
+		public void AddPersistentListener(UnityAction call) => persistent.Add(((Object)call.Target, call.Method));
+
+		internal void CopyPersistent(UnityEvent from, Func<object, object> repoint)
+		{
+			foreach (var (target, method) in from.persistent)
+				persistent.Add(((Object)repoint(target), method));
+		}
 
 		public void AddListener(UnityAction call) => calls.Add(call);
 		public void RemoveListener(UnityAction call) => calls.Remove(call);
@@ -19,6 +31,8 @@ namespace UnityEngine.Events
 		/// <summary>Calls every listener, in the order they were added.</summary>
 		public void Invoke()
 		{
+			foreach (var (target, method) in persistent.ToArray())
+				method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
 			foreach (UnityAction call in calls.ToArray())
 				call();
 		}
