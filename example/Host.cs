@@ -160,12 +160,29 @@ namespace Example
 			if (!camera)
 				return "no camera in " + Scene;
 
-			Vector3 screen = camera.WorldToScreenPoint(target.transform.position);
+			Vector3 screen = camera.WorldToScreenPoint(Aim(target));
 			Input.mousePosition = screen;
 			Step(1);
 			bool hover = Cursor.Current && Cursor.Current.name == Scenes.HOVER;
 			bool off = screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height;
 			return name + ": cursor " + (hover ? Scenes.HOVER : Scenes.NORMAL) + (off ? " (off screen)" : "");
+		}
+
+		/// <summary>
+		/// Where a player clicks on the object: its centre, else a part of it that nothing else covers
+		/// </summary>
+		private static Vector3 Aim(GameObject target)
+		{
+			Vector3 centre = target.transform.position;
+			for (float r = 0; r <= 1.5f; r += 0.5f)
+				for (int i = 0; i < 8; i++)
+				{
+					Vector3 at = centre + new Vector3(Mathf.Cos(i * Mathf.PI / 4), Mathf.Sin(i * Mathf.PI / 4)) * r;
+					RaycastHit2D hit = Physics2D.RaycastAll(at, Vector2.zero).FirstOrDefault(h => h.transform.gameObject.layer == Consts.LAYER_INTERACTABLE_OBJECTS || h.transform.gameObject.layer == Consts.LAYER_CHARACTER);
+					if (hit.transform && hit.transform.IsChildOf(target.transform))
+						return at;
+				}
+			return centre;
 		}
 
 		/// <summary>

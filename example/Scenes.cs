@@ -250,14 +250,15 @@ namespace Example
 		{
 			GameObject root = At(Make(name, null, typeof(SpriteRenderer), typeof(Rigidbody2D)), x, y);
 			root.GetComponent<SpriteRenderer>().sprite = new Sprite(name);
-			Make("Corps", root.transform);
+			GameObject body = Make("Corps", root.transform);
 			Make("Barres", root.transform);
 			Make("Vision", root.transform, typeof(CircleCollider2D), typeof(CharacterVision)).GetComponent<CircleCollider2D>().radius = 5;
 			if (typeof(AI).IsAssignableFrom(typeof(T)))
 			{
-				root.layer = Consts.LAYER_CHARACTER;
+				// The hover collider is on the body, hidden with it in sleep
+				body.layer = Consts.LAYER_CHARACTER;
+				body.AddComponent<BoxCollider2D>().size = Vector2.one;
 				root.AddComponent<NavMeshAgent>().speed = 3;
-				root.AddComponent<BoxCollider2D>().size = Vector2.one;
 			}
 			T character = root.AddComponent<T>();
 			Set(character, "money", money);
