@@ -10,7 +10,7 @@ namespace Taldatia.Environment
 	public class FarmersFieldManager : MonoBehaviour
 	{
 		[SerializeField]
-		private int maxWorkersPerField = 3;
+		private int maxWorkersPerField = 4;
 
 		private readonly Dictionary<Transform, int> workers = new Dictionary<Transform, int>();
 
