@@ -32,9 +32,11 @@ namespace Taldatia.Agents.RunActions
 		}
 
 		/// <summary>
-		/// A reset action starts again unless it is over
+		/// An action over stops walking and does not start again after a reset
 		/// </summary>
 		protected virtual bool IsOver => false;
+
+		private bool Arrived => Vector2.Distance(agent.transform.position, Destination) < 0.1f;
 
 		public virtual IEnumerator Run()
 		{
@@ -44,8 +46,16 @@ namespace Taldatia.Agents.RunActions
 				parts.ForEach(p => p.Reset());
 				Prepare();
 
-				agent.GetComponent<NavMeshAgent>().SetDestination(Destination);
-				yield return new WaitUntil(() => Vector2.Distance(agent.transform.position, Destination) < 0.1f);
+				NavMeshAgent navigation = agent.GetComponent<NavMeshAgent>();
+				navigation.SetDestination(Destination);
+				yield return new WaitUntil(() => Arrived || IsOver);
+
+				// The action's time ran out on the way: it stops there
+				if (!Arrived)
+				{
+					navigation.ResetPath();
+					yield break;
+				}
 
 				foreach (RunActionPart part in parts)
 				{

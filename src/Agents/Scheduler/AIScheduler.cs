@@ -19,6 +19,24 @@ namespace Taldatia.Agents.Scheduler
 		/// </summary>
 		private const float TIME_MARGIN = 600;
 
+		/// <summary>
+		/// Worth of a point of the farmers' opinion for the first gifts of a day; each point more
+		/// gained the same day is worth less, by e^-1 every OPINION_SPREAD points, so that the
+		/// noble spreads its gifts over the days instead of giving all its food at once
+		/// </summary>
+		private const float OPINION_WORTH = 2, OPINION_SPREAD = 6;
+
+		/// <summary>
+		/// Worth of a game second of wandering: the noble wanders when nothing else does more good
+		/// for its time
+		/// </summary>
+		private const float LEISURE = 0.0004f;
+
+		/// <summary>
+		/// Food kept for the meals to come: more is worth only what it sells or gives for
+		/// </summary>
+		private const int FOOD_KEPT = 3;
+
 		public List<PlanAction> plannedActions = new List<PlanAction>();
 
 		public void PlanDay(AgentModel model)
@@ -38,6 +56,7 @@ namespace Taldatia.Agents.Scheduler
 		private IEnumerator Plan(AgentModel model)
 		{
 			plannedActions = new List<PlanAction>();
+			int startOpinion = model.FarmersOpinion;
 			float time = Clock.MORNING;
 
 			while (true)
@@ -55,14 +74,17 @@ namespace Taldatia.Agents.Scheduler
 						continue;
 
 					AgentModel after = Apply(model, action, duration);
-					float score = (Utility(after) - Utility(model)) / (duration + TIME_MARGIN);
+					float score = action is RandomMovePlanAction
+						? LEISURE
+						: (Utility(after, startOpinion) - Utility(model, startOpinion)) / (duration + TIME_MARGIN);
 
-					// Wandering does no good but fills the time left
-					if (score > bestScore || (best == null && action is RandomMovePlanAction))
+					// Only what does good is planned: the day's end is left free rather than
+					// spent giving away or eating food the noble would rather keep
+					if (score > bestScore)
 					{
 						best = action;
 						bestModel = after;
-						bestScore = Mathf.Max(score, 0);
+						bestScore = score;
 						bestTime = duration;
 					}
 				}
@@ -107,17 +129,17 @@ namespace Taldatia.Agents.Scheduler
 		}
 
 		/// <summary>
-		/// How well the agent does: low needs weigh more the lower they are, and each more food
-		/// or coin is worth less than the one before
+		/// How well the agent does: low needs weigh more the lower they are, and each more food,
+		/// coin or point of opinion gained since the day's start is worth less than the one before
 		/// </summary>
-		private static float Utility(AgentModel model)
+		private static float Utility(AgentModel model, int startOpinion)
 		{
-			float result = 2f * model.FarmersOpinion;
+			float result = OPINION_WORTH * OPINION_SPREAD * (1 - System.MathF.Exp(-(model.FarmersOpinion - startOpinion) / OPINION_SPREAD));
 
 			foreach (int need in new[] { model.Hunger, model.PhysicalHealth, model.MentalHealth })
 				result -= (100 - need) * (100 - need) / 50f;
 
-			for (int i = 1; i <= model.Food; i++)
+			for (int i = 1; i <= Mathf.Min(model.Food, FOOD_KEPT); i++)
 				result += 6f / i;
 
 			return result + 10f * Mathf.Log(1 + model.Money);
