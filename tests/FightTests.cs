@@ -123,6 +123,30 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AFarmerAttackedAtWorkGivesBackItsPlaceInTheField()
+		{
+			WaitUntil(() => Farmers.Any(f => f.IsStatic), 60);
+			Farmer farmer = Farmers.First(f => f.IsStatic);
+			Strike(farmer.name);
+			Run("wait 0.1");
+			Assert.Equal("SelfDefenseRunAction", Doing(farmer.name));
+			Run("walk 0 1 1.5");
+			WaitUntil(() => Doing(farmer.name) != "SelfDefenseRunAction", 5);
+
+			// Each field counts the workers really in it
+			var manager = Find<FarmersFieldManager>("Champs");
+			var workers = (System.Collections.Generic.Dictionary<Transform, int>)typeof(FarmersFieldManager)
+				.GetField("workers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(manager);
+			foreach (Transform field in manager.transform)
+			{
+				workers.TryGetValue(field, out int count);
+				Assert.Equal(Farmers.Concat<AI>(new[] { Find<AI>("Noble") }).Count(a => a.IsStatic && Gap(a, field) < 1.6f), count);
+			}
+		}
+
+		private static float Gap(Component c, Transform t) => Vector2.Distance(c.transform.position, t.position);
+
+		[Fact]
 		public void TheKingKilledByAPlayerNotLeadingTheRebellionIsADefeat()
 		{
 			King king = Find<King>("Roi");

@@ -50,6 +50,7 @@ namespace Taldatia.Agents
 			{
 				if (running != null)
 					StopCoroutine(running);
+				current?.Interrupt();
 				current = null;
 
 				actions.Insert(0, new SelfDefenseRunAction(this, attack.Sender));

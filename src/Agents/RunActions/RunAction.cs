@@ -36,6 +36,12 @@ namespace Taldatia.Agents.RunActions
 		/// </summary>
 		protected virtual bool IsOver => false;
 
+		/// <summary>
+		/// Set by the actions whose first part takes a place (a field, a stall) that their last
+		/// part gives back
+		/// </summary>
+		protected virtual bool TakesAPlace => false;
+
 		private bool Arrived => Vector2.Distance(agent.transform.position, Destination) < 0.1f;
 
 		public virtual IEnumerator Run()
@@ -68,5 +74,14 @@ namespace Taldatia.Agents.RunActions
 		}
 
 		public void Reset() => reset = true;
+
+		/// <summary>
+		/// Stops the action midway: the place it holds is given back
+		/// </summary>
+		public void Interrupt()
+		{
+			if (TakesAPlace && parts[0].HasBeenPerformed && !parts[parts.Count - 1].HasBeenPerformed)
+				agent.StartCoroutine(parts[parts.Count - 1].Run());
+		}
 	}
 }

@@ -16,6 +16,8 @@ namespace Taldatia.Agents.RunActions
 			parts.Add(new MarketUnteleportationActionPart(agent, this));
 		}
 
+		protected override bool TakesAPlace => true;
+
 		protected override void Prepare()
 		{
 			Destination = CachedBehaviour<ObjectLocalizer>.Instance.MarketManager.GetFoodMarkets(agent.transform.position)[0].position;

@@ -18,6 +18,8 @@ namespace Taldatia.Agents.RunActions
 			parts.Add(new FieldUnteleportationActionPart(agent, this));
 		}
 
+		protected override bool TakesAPlace => true;
+
 		protected override void Prepare()
 		{
 			List<Transform> fields = CachedBehaviour<ObjectLocalizer>.Instance.FarmersFieldManager.GetFields(agent.transform.position);
