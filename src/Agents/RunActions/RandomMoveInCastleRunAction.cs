@@ -30,7 +30,15 @@ namespace Taldatia.Agents.RunActions
 		protected override void Prepare()
 		{
 			timer ??= new Timer((long)time);
-			Destination = CachedBehaviour<ObjectLocalizer>.Instance.Castle.transform.position + (Vector3)(Random.insideUnitCircle * CASTLE_RADIUS);
+			Destination = NextPoint();
+		}
+
+		/// <summary>
+		/// A random point of the castle's grounds
+		/// </summary>
+		protected virtual Vector3 NextPoint()
+		{
+			return CachedBehaviour<ObjectLocalizer>.Instance.Castle.transform.position + (Vector3)(Random.insideUnitCircle * CASTLE_RADIUS);
 		}
 	}
 }
