@@ -9,19 +9,6 @@ namespace UnityEngine.AI
 		Vector3 target;
 
 		public float speed { get; set; } = 3.5f;
-		public float stoppingDistance { get; set; }
-		public bool isStopped { get; set; }
-
-		public bool hasPath => pathSet;
-
-		/// <summary>The destination of the current path, or the agent's own position without one.</summary>
-		public Vector3 destination
-		{
-			get => pathSet ? target : transform.position;
-			set => SetDestination(value);
-		}
-
-		public float remainingDistance => pathSet ? Vector2.Distance(transform.position, target) : 0f;
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -37,15 +24,15 @@ namespace UnityEngine.AI
 
 		public void ResetPath() => pathSet = false;
 
-		// Each frame, while enabled, not stopped and with a path: straight toward the destination (x, y only).
+		// Each frame, while enabled and with a path: straight toward the destination (x, y only).
 		void Update()
 		{
-			if (!pathSet || isStopped)
+			if (!pathSet)
 				return;
 			Vector3 p = transform.position;
 			Vector2 next = Vector2.MoveTowards(p, target, speed * Time.deltaTime);
 			transform.position = new Vector3(next.x, next.y, p.z);
-			if (Vector2.Distance(next, target) <= Mathf.Max(stoppingDistance, 1e-4f))
+			if (Vector2.Distance(next, target) <= 1e-4f)
 				pathSet = false;
 		}
 	}

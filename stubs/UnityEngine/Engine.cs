@@ -338,7 +338,7 @@ namespace UnityEngine
 		// ---- instantiation ----
 
 		/// <summary>Clones a hierarchy; returns the map from every original object and component to its copy.</summary>
-		internal static Dictionary<Object, Object> CloneTree(GameObject original, Transform parent, bool worldStays, Vector3? position)
+		internal static Dictionary<Object, Object> CloneTree(GameObject original, Transform parent)
 		{
 			var map = new Dictionary<Object, Object>();
 			var pairs = new List<(Component from, Component to)>();
@@ -352,7 +352,6 @@ namespace UnityEngine
 				g.layer = src.layer;
 				g.transform.localPosition = src.transform.localPosition;
 				g.transform.localScale = src.transform.localScale;
-				g.transform.localRotation = src.transform.localRotation;
 				if (src.transform is RectTransform sr && g.transform is RectTransform gr)
 					gr.sizeDelta = sr.sizeDelta;
 				foreach (Component c in src.components)
@@ -374,15 +373,9 @@ namespace UnityEngine
 				CopyFields(from, to, map);
 
 			if (parent != null)
-			{
 				root.transform.AttachTo(parent);
-				if (worldStays)
-					root.transform.position = original.transform.position;
-			}
 			else
 				root.transform.localPosition = original.transform.position;
-			if (position.HasValue)
-				root.transform.position = position.Value;
 
 			FlushAwake();
 			return map;
@@ -402,7 +395,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(flags))
 				{
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)
-						|| typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
+						|| typeof(Events.UnityEvent).IsAssignableFrom(f.FieldType))
 					{
 						if (f.GetValue(from) is Events.UnityEvent listeners && f.GetValue(to) is Events.UnityEvent copied)
 							copied.CopyPersistent(listeners, Repoint);
@@ -438,40 +431,31 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; set; } = 0.05f;
-		public static float time => (float)Engine.time;
 		public static int frameCount { get; internal set; }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public virtual void Reset() { }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
+	public sealed class WaitUntil : IEnumerator
 	{
 		readonly Func<bool> predicate;
 		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
+		public bool keepWaiting => !predicate();
+		public object Current => null;
+		public bool MoveNext() => keepWaiting;
+		public void Reset() { }
 	}
 
 	/// <summary>A running routine: a stack of enumerators (a yielded IEnumerator runs on top of its parent).</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		readonly List<Coroutine> waiters = new List<Coroutine>();
@@ -479,14 +463,13 @@ namespace UnityEngine
 		// What the routine waits for.
 		int resumeFrame;
 		double resumeTime = double.NegativeInfinity;
-		CustomYieldInstruction until;
+		WaitUntil until;
 		Coroutine other;
 		internal bool waitsEndOfFrame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			root = routine;
 			stack.Push(routine);
 		}
 
@@ -524,7 +507,7 @@ namespace UnityEngine
 						continue;
 					}
 					object yielded = top.Current;
-					if (yielded is IEnumerator nested && !(yielded is CustomYieldInstruction))
+					if (yielded is IEnumerator nested && !(yielded is WaitUntil))
 					{
 						stack.Push(nested);
 						continue;
@@ -561,15 +544,12 @@ namespace UnityEngine
 				case WaitForSeconds w:
 					resumeTime = Engine.time + w.seconds;
 					break;
-				case CustomYieldInstruction c:
+				case WaitUntil c:
 					until = c;
 					break;
 				case Coroutine c when !c.done:
 					other = c;
 					c.waiters.Add(this);
-					break;
-				case AsyncOperation op:
-					until = new WaitUntil(() => op.isDone);
 					break;
 			}
 		}

@@ -39,7 +39,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 
 		/// <summary>The value set by the host; else, for "Horizontal" and "Vertical", the arrow and WASD keys.</summary>
@@ -56,20 +55,13 @@ namespace UnityEngine
 				default: return 0f;
 			}
 		}
-
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, KeypadEnter = 271,
+		Escape = 27, A = 97, D = 100, S = 115, W = 119,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+		Mouse0 = 323
 	}
 
 	public static class Screen
@@ -89,13 +81,11 @@ namespace UnityEngine
 	/// <summary>Messages go to standard error, so they never mix with the host's output.</summary>
 	public static class Debug
 	{
-		public static void Log(object message) => Console.Error.WriteLine(message);
-		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 		public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor
 	{

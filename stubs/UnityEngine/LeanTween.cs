@@ -7,12 +7,7 @@ using UnityEngine.UI;
 
 public enum LeanTweenType
 {
-	notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-	easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-	easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-	easeInCirc, easeOutCirc, easeInOutCirc, easeInBounce, easeOutBounce, easeInOutBounce,
-	easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic,
-	easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve
+	linear, easeOutCubic, easeInOutSine, easeOutBounce, easeShake
 }
 
 public static class LeanTween

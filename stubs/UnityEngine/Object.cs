@@ -15,8 +15,6 @@ namespace UnityEngine
 
 		public virtual string name { get => objectName; set => objectName = value; }
 
-		public int GetInstanceID() => id;
-
 		static bool IsNull(Object o) => (object)o == null || o.destroyed;
 
 		public static bool operator ==(Object x, Object y)
@@ -38,35 +36,15 @@ namespace UnityEngine
 		public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
 		// Instantiate: a GameObject or a component's GameObject is cloned with its hierarchy.
-		public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null);
+		public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, null);
-
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-			=> Clone(original, parent, instantiateInWorldSpace, null);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-			=> Clone(original, null, false, position);
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-			=> Clone(original, parent, false, position);
-
-		static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position) where T : Object
+		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
 			if (IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.id = ++nextId;
-				copy.name = original.name + "(Clone)";
-				return (T)copy;
-			}
-
-			var map = Engine.CloneTree(go, parent, worldStays, position);
-			return (T)map[original];
+			return (T)Engine.CloneTree(go, parent)[original];
 		}
 
 		/// <summary>Destroys the object at the end of the frame (or once <paramref name="t"/> seconds have passed).</summary>
@@ -76,8 +54,6 @@ namespace UnityEngine
 				return;
 			Engine.ScheduleDestroy(obj, t);
 		}
-
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
 		/// <summary>The root of the object's hierarchy survives scene loads.</summary>
 		public static void DontDestroyOnLoad(Object target)
@@ -124,8 +100,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
 		{
 			foreach (Type type in components)
@@ -141,8 +115,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => transformField;
-
-		public GameObject gameObject => this;
 
 		public bool activeSelf => activeField;
 
@@ -200,7 +172,6 @@ namespace UnityEngine
 			fresh.go = this;
 			fresh.localPosition = old.localPosition;
 			fresh.localScale = old.localScale;
-			fresh.localRotation = old.localRotation;
 			fresh.parentField = old.parentField;
 			if (old.parentField != null)
 				old.parentField.children[old.parentField.children.IndexOf(old)] = fresh;
@@ -221,14 +192,6 @@ namespace UnityEngine
 				if (c is T t)
 					return t;
 			return default;
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c))
-					return c;
-			return null;
 		}
 
 		/// <summary>Self first, then children depth first; only objects active in the hierarchy unless includeInactive.</summary>
@@ -278,15 +241,6 @@ namespace UnityEngine
 			}
 			return default;
 		}
-
-		/// <summary>The first live active object with this name.</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject g in Engine.objects)
-				if (g.name == name && Engine.IsLive(g) && g.activeInHierarchy)
-					return g;
-			return null;
-		}
 	}
 
 	/// <summary>Something attached to a GameObject.</summary>
@@ -303,10 +257,6 @@ namespace UnityEngine
 		public override string name { get => go?.name; set { if (go != null) go.name = value; } }
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-
-		public Component GetComponent(Type type) => go.GetComponent(type);
-
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 
@@ -344,34 +294,10 @@ namespace UnityEngine
 			if (routine != null && routine.owner == this)
 				routine.Stop();
 		}
-
-		public void StopCoroutine(System.Collections.IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines)
-				if (co.owner == this && co.root == routine)
-					co.Stop();
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in Engine.coroutines)
-				if (co.owner == this)
-					co.Stop();
-		}
 	}
 
 	/// <summary>A data object that lives outside scenes.</summary>
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-		public static ScriptableObject CreateInstance(Type type)
-		{
-			var o = (ScriptableObject)Engine.Create(type);
-			o.name = type.Name;
-			return o;
-		}
-	}
+	public class ScriptableObject : Object { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
@@ -379,30 +305,13 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public sealed class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute
-	{
-		public readonly string tooltip;
-		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute
-	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public HeaderAttribute(string header) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type type) { m_Type0 = type; }
-		public RequireComponent(Type type, Type type2) : this(type) { m_Type1 = type2; }
-		public RequireComponent(Type type, Type type2, Type type3) : this(type, type2) { m_Type2 = type3; }
 	}
 }

@@ -8,46 +8,35 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public static class Physics2D
 	{
-		public const int DefaultRaycastLayers = -5;
-
-		// Colliders that take part in physics: live, active, enabled, on a simulated body (if any).
-		static List<Collider2D> Colliders(int layerMask)
-		{
-			var found = new List<Collider2D>();
-			foreach (Component c in Engine.components)
-				if (c is Collider2D col && col.InPhysics && (layerMask & (1 << col.gameObject.layer)) != 0)
-					found.Add(col);
-			return found;
-		}
-
-		/// <summary>The colliders along the ray, nearest first; a zero direction gives those containing the origin.</summary>
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		/// <summary>
+		/// The colliders along the ray, nearest first; a zero direction gives those containing the origin.
+		/// Only colliders in physics (live, active, enabled, on a simulated body if any) and on the default
+		/// raycast layers (all but layer 2, Ignore Raycast) are hit.
+		/// </summary>
+		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
 		{
 			var hits = new List<RaycastHit2D>();
 			bool still = direction.sqrMagnitude < 1e-12f;
 			Vector2 dir = still ? Vector2.zero : direction.normalized;
-			foreach (Collider2D c in Colliders(layerMask))
-			{
-				float d = still ? (c.OverlapPoint(origin) ? 0f : -1f) : c.RayEnter(origin, dir);
-				if (d >= 0f && d <= distance)
-					hits.Add(new RaycastHit2D { collider = c, point = origin + dir * d, distance = d });
-			}
+			foreach (Component comp in Engine.components)
+				if (comp is Collider2D c && c.InPhysics && (-5 & (1 << c.gameObject.layer)) != 0)
+				{
+					float d = still ? (c.OverlapPoint(origin) ? 0f : -1f) : c.RayEnter(origin, dir);
+					if (d >= 0f)
+						hits.Add(new RaycastHit2D { collider = c, distance = d });
+				}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-
 	}
 
 	public abstract class Collider2D : Behaviour
 	{
-		public Vector2 offset { get; set; }
-
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>(true);
 
 		internal bool InPhysics
@@ -70,8 +59,8 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The shape's centre: the transform's position plus the scaled offset.</summary>
-		internal Vector2 Center => (Vector2)transform.position + offset * (Vector2)transform.lossyScale;
+		/// <summary>The shape's centre: the transform's position.</summary>
+		internal Vector2 Center => transform.position;
 
 		/// <summary>The distance from a point to the shape (0 inside).</summary>
 		internal abstract float DistanceTo(Vector2 p);

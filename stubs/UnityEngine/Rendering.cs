@@ -37,12 +37,7 @@ namespace UnityEngine
 		public Vector3 cellSize { get; set; } = new Vector3(1f, 1f, 0f);
 	}
 
-	public class Renderer : Component
-	{
-		public bool enabled { get; set; } = true;
-	}
-
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
@@ -52,30 +47,21 @@ namespace UnityEngine
 	/// <summary>Stand-in: made by the host with <c>new Sprite(name)</c>.</summary>
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) { this.name = name; }
-		public static Sprite Create(string name) => new Sprite(name);
 	}
 
 	public class Texture2D : Object
 	{
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-
-		public int width { get; }
-		public int height { get; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Shader : Object { }
 
 	public class Material : Object
 	{
-		public Material(Shader shader) { this.shader = shader; }
+		readonly Shader shader;
 
-		public Shader shader { get; set; }
+		public Material(Shader shader) { this.shader = shader; }
 
 		/// <summary>Activates the material for GL drawing: without a shader nothing could be drawn.</summary>
 		public bool SetPass(int pass)

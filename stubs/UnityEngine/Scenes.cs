@@ -78,7 +78,6 @@ namespace UnityEngine.SceneManagement
 					pendingAsync.RemoveAll(p => p.op == op);
 					Load(name);
 					op.progress = 1f;
-					op.isDone = true;
 				}
 			}
 		}
@@ -87,10 +86,9 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public float progress { get; internal set; }
-		public bool isDone { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 

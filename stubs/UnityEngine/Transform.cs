@@ -12,10 +12,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
-
-		/// <summary>Stored only: rotations do not move anything in this stand-in.</summary>
-		public Quaternion rotation { get => localRotation; set => localRotation = value; }
 
 		public Vector3 position
 		{
@@ -56,8 +52,6 @@ namespace UnityEngine
 				throw new System.ArgumentOutOfRangeException(nameof(index), "Transform child out of bounds");
 			return children[index];
 		}
-
-		public void SetParent(Transform parent) => SetParent(parent, true);
 
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{

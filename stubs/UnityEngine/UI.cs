@@ -8,9 +8,7 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
-	public abstract class UnityEventBase { }
-
-	public class UnityEvent : UnityEventBase
+	public class UnityEvent
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
@@ -25,8 +23,6 @@ namespace UnityEngine.Events
 		}
 
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
 
 		/// <summary>Calls every listener, in the order they were added.</summary>
 		public void Invoke()
@@ -47,33 +43,21 @@ namespace UnityEngine.UI
 		public virtual Color color { get; set; } = Color.white;
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		float fill = 1f;
-
 		public Sprite sprite { get; set; }
-		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 	}
 
-	public class Selectable : Behaviour
+	public class Button : Behaviour
 	{
 		public bool interactable { get; set; } = true;
-	}
 
-	public class Button : Selectable
-	{
-		public class ButtonClickedEvent : Events.UnityEvent { }
-
-		ButtonClickedEvent clicked = new ButtonClickedEvent();
-
-		public ButtonClickedEvent onClick { get => clicked; set => clicked = value; }
+		public Events.UnityEvent onClick { get; set; } = new Events.UnityEvent();
 
 		/// <summary>Stand-in: a user's click; invokes onClick when the button is active, enabled and interactable.</summary>
 		public bool Click()
@@ -92,7 +76,5 @@ namespace UnityEngine.UI
 	}
 
 	[RequireComponent(typeof(RectTransform))]
-	public abstract class LayoutGroup : Behaviour { }
-
-	public class VerticalLayoutGroup : LayoutGroup { }
+	public class VerticalLayoutGroup : Behaviour { }
 }
