@@ -28,17 +28,8 @@ namespace Taldatia.Agents
 
 		private RunAction current;
 		private Coroutine running;
-		private Player player;
 
-		public bool CloseEnough
-		{
-			get
-			{
-				if (!player)
-					player = FindObjectOfType<Player>();
-				return player && Vector2.Distance(player.transform.position, transform.position) <= InteractableObject.REACH;
-			}
-		}
+		public bool CloseEnough => InteractableObject.InReach(transform);
 
 		protected override void Update()
 		{

@@ -15,11 +15,19 @@ namespace Taldatia.Environment
 		/// </summary>
 		public const float REACH = 2f;
 
-		private Player player;
+		private static Player player;
 
-		protected Player Player => player ? player : player = FindObjectOfType<Player>();
+		public bool CloseEnough => InReach(transform);
 
-		public bool CloseEnough => Player && Vector2.Distance(Player.transform.position, transform.position) <= REACH;
+		/// <summary>
+		/// Whether the player stands within reach of a place, an object or an agent
+		/// </summary>
+		public static bool InReach(Transform place)
+		{
+			if (!player)
+				player = FindObjectOfType<Player>();
+			return player && Vector2.Distance(player.transform.position, place.position) <= REACH;
+		}
 
 		public virtual Dictionary<string, UnityAction> Interact(Player player)
 		{
