@@ -16,6 +16,11 @@ namespace Taldatia.Agents.RunActions
 			parts.Add(new BattleRunActionPart(agent, this, attacker, true, true));
 		}
 
+		/// <summary>
+		/// An attacker whose body is gone leaves nothing to answer
+		/// </summary>
+		protected override bool IsOver => !attacker;
+
 		public Character GetOpponent() => attacker;
 
 		public bool IsRunningAway() => false;

@@ -37,7 +37,7 @@ namespace Taldatia.Agents.RunActions.RunActionParts
 
 		public override IEnumerator Run()
 		{	
-			if (Opponent == null || agent == null) { parentAction.Reset(); yield break; }
+			if (Opponent == null || agent == null) parentAction.Reset();
 			
 			while (!agent.Dead && !Opponent.Dead && agent.PeopleAround.Contains(Opponent) && !opponentNoLongerAnswering)
 			{
