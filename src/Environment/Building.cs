@@ -23,18 +23,26 @@ namespace Taldatia.Environment
 		/// <summary>
 		/// The characters asleep in this building, the nearest building to them
 		/// </summary>
-		public List<Character> Characters => FindObjectsOfType<Character>()
-			.Where(c => c.isSleeping && FindObjectsOfType<Building>().OrderBy(b => Vector2.Distance(b.transform.position, c.transform.position)).First() == this)
-			.ToList();
+		public List<Character> Characters
+		{
+			get
+			{
+				Building[] buildings = FindObjectsOfType<Building>();
+				return FindObjectsOfType<Character>()
+					.Where(c => c.isSleeping && buildings.OrderBy(b => Vector2.Distance(b.transform.position, c.transform.position)).First() == this)
+					.ToList();
+			}
+		}
 
 		private void Update()
 		{
 			bool close = CloseEnough;
+			int sleepers = close ? Characters.Count : 0;
 
-			if (close && (!shown || Characters.Count != shownCharacters))
+			if (close && (!shown || sleepers != shownCharacters))
 			{
 				viewer.Show(this);
-				shownCharacters = Characters.Count;
+				shownCharacters = sleepers;
 			}
 			else if (!close && shown)
 				viewer.Hide();
