@@ -31,9 +31,8 @@ namespace Example
 		public Host()
 		{
 			Time.deltaTime = FRAME;
-			// A new game: not quitting, no popup open (a previous game in this process may have left one)
+			// A new game: not quitting (a previous game in this process may have quit)
 			Application.HasQuit = false;
-			ChoicesPopup.nbOpened = 0;
 			Scenes.Setup();
 			SceneManager.LoadScene("Menu");
 			Step(1);

@@ -78,6 +78,15 @@ namespace Tests
 			Run("click Soldat");
 			Run("choose Fermer");
 			Assert.Empty(Object.FindObjectsOfType<ChoicesPopup>());
+
+			// A popup left open when the game goes back to the menu blocks none in the next game
+			Run("click Soldat");
+			Run("esc");
+			Run("wait 2");
+			Run("choose Jouer");
+			Run("wait 2");
+			WalkTo("Soldat");
+			Assert.EndsWith("choices: Parler, Attaquer, Fermer", Run("click Soldat"));
 		}
 
 		[Fact]

@@ -46,7 +46,9 @@ namespace Taldatia.Agents
 
 				actions.Insert(0, new SelfDefenseRunAction(this, attack.Sender));
 				actionsReordered = true;
-				LaunchNextAction();
+				// The first blow, taken as the self-defence is made, may have killed this agent
+				if (!Dead)
+					LaunchNextAction();
 			}
 			else if (current == null)
 				LaunchNextAction();

@@ -19,8 +19,8 @@ namespace Taldatia.UI
 		private VerticalLayoutGroup list;
 
 		/// <summary>
-		/// Raised in Show and lowered in Close. CameraBehaviour opens a new popup only while this
-		/// is 0.
+		/// Raised in Show and lowered when the popup is destroyed, by Close or with its scene.
+		/// CameraBehaviour opens a new popup only while this is 0.
 		/// </summary>
 		public static int nbOpened = 0; //only allow 1 choices popup instance to be open
 
@@ -68,8 +68,10 @@ namespace Taldatia.UI
 		public void Close()
 		{
 			Destroy(gameObject);
+		}
 
-			// Destroy takes effect at the end of the frame, but the counter drops immediately.
+		private void OnDestroy()
+		{
 			--nbOpened;
 		}
 
