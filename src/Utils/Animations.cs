@@ -42,9 +42,9 @@ namespace Taldatia.Utils
 			if (critical)
 			{
 				// Each shake leg lasts duration/12 (0.0625 s at the default 0.75 s), with vertical
-				// and horizontal shakes started together.
-				LeanTween.move(canvas, canvas.transform.position + Vector3.up * 0.1f, duration / 2f / 6f).setLoopPingPong(6).setEase(LeanTweenType.easeShake);
-				LeanTween.move(canvas, canvas.transform.position + Vector3.left * 0.1f, duration / 2f / 6f).setLoopPingPong(6);
+				// and horizontal shakes started together, each moving its own axis.
+				LeanTween.moveY(canvas, canvas.transform.position.y + 0.1f, duration / 2f / 6f).setLoopPingPong(6).setEase(LeanTweenType.easeShake);
+				LeanTween.moveX(canvas, canvas.transform.position.x - 0.1f, duration / 2f / 6f).setLoopPingPong(6);
 			}
 
 			// The fade starts halfway and ends with the scale tween. The canvas is then destroyed,

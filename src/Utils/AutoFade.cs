@@ -89,6 +89,9 @@ namespace Taldatia.Utils
 		/// <param name="action">Action to perform during fade</param>
 		IEnumerator Fade(float aFadeOutTime, float aFadeInTime, Color aColor, Action action = null)
 		{
+			// The scene is read before waiting, so a later call cannot change the one this fade loads
+			string levelName = _mLevelName;
+
 			//waiting to finish another fading before starting a new one
 			yield return new WaitUntil(() => !Fading);
 
@@ -107,8 +110,8 @@ namespace Taldatia.Utils
 			}
 
 			//Load level
-			if (_mLevelName != "")
-				SceneManager.LoadScene(_mLevelName);
+			if (levelName != "")
+				SceneManager.LoadScene(levelName);
 
 			//Delay after level has loaded
 			for (int i = 0; i < 2; i++)

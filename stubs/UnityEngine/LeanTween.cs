@@ -44,6 +44,25 @@ public static class LeanTween
 	public static LTDescr move(GameObject gameObject, Vector3 to, float time)
 		=> Vector(gameObject, () => gameObject.transform.position, v => gameObject.transform.position = v, to, time);
 
+	/// <summary>Tweens the world position's x alone.</summary>
+	public static LTDescr moveX(GameObject gameObject, float to, float time)
+		=> Axis(gameObject, p => p.x, (p, v) => new Vector3(v, p.y, p.z), to, time);
+
+	/// <summary>Tweens the world position's y alone.</summary>
+	public static LTDescr moveY(GameObject gameObject, float to, float time)
+		=> Axis(gameObject, p => p.y, (p, v) => new Vector3(p.x, v, p.z), to, time);
+
+	static LTDescr Axis(GameObject gameObject, Func<Vector3, float> get, Func<Vector3, float, Vector3> set, float to, float time)
+	{
+		float from = 0f;
+		Transform transform = gameObject.transform;
+		return Add(gameObject, time, () => from = get(transform.position), r =>
+		{
+			transform.position = set(transform.position, from + (to - from) * r);
+			return r;
+		});
+	}
+
 	/// <summary>Tweens the anchored position.</summary>
 	public static LTDescr move(RectTransform rectTrans, Vector3 to, float time)
 		=> Vector(rectTrans.gameObject, () => rectTrans.anchoredPosition, v => rectTrans.anchoredPosition = v, to, time);

@@ -37,7 +37,11 @@ namespace Taldatia.Agents.RunActions.RunActionParts
 
 		public override IEnumerator Run()
 		{	
-			if (Opponent == null || agent == null) parentAction.Reset();
+			if (Opponent == null || agent == null)
+			{
+				parentAction.Reset();
+				yield break;
+			}
 			
 			while (!agent.Dead && !Opponent.Dead && agent.PeopleAround.Contains(Opponent) && !opponentNoLongerAnswering)
 			{

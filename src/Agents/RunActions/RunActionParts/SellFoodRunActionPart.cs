@@ -82,6 +82,7 @@ namespace Taldatia.Agents.RunActions.RunActionParts
 					}
 					if (message is NoMessage)
 					{
+						agent.Messages.Remove(message);
 						yield break;
 					}
 				}
