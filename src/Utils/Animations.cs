@@ -226,7 +226,7 @@ namespace Taldatia.Utils
 			LeanTween.value(endGameCanvas, 0f, 0.4f, 1f)
 				.setOnUpdate((t) => bg.color = Color.black * t);
 
-			LeanTween.move(text.transform as RectTransform, (Vector2)(text.transform as RectTransform).anchoredPosition + offset, 0.4f)
+			LeanTween.move(text.transform as RectTransform, (text.transform as RectTransform).anchoredPosition + offset, 0.4f)
 				.setDelay(0.5f);
 
 			LeanTween.value(endGameCanvas, 1f, 0f, 0.25f)

@@ -33,7 +33,7 @@ namespace Taldatia.Agents.PlayerActions
 
             // The sleeper is no longer counted among living agents by the clock.
             CachedBehaviour<Clock>.Instance.RemoveLivingAgent();
-            Timer timer = GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init((Character)player, 28800);
+            Timer timer = GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init(player, 28800);
 
             float oldT = 0;
 

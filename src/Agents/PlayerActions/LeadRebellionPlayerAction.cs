@@ -25,7 +25,7 @@ namespace Taldatia.Agents.PlayerActions
             // player stays frozen until then.
             while (!CachedBehaviour<CollectiveFarmer>.Instance.readyToFightKing)
             {
-                GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init((Character)player, new Timer(nbMinute * 60L));
+                GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init(player, new Timer(nbMinute * 60L));
                 yield return new WaitForSeconds((nbMinute * 60 / 60));
             }
             GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, player.transform).GetComponent<EffectViewer>().Init("Nous passons à l'attaque!", Color.white);

@@ -42,7 +42,7 @@ namespace Taldatia.Agents.PlayerActions
             Vector2 offset = Vector3.Normalize(new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f))) * Random.value * 1.5f;
             player.transform.position = field.position + (Vector3) offset;
             var stayTimer = new Timer(1800);
-            GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init((Character)player, stayTimer);
+            GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init(player, stayTimer);
             yield return new WaitUntil(() => stayTimer.IsTimeOut);
 
             Dictionary<Food, int> propsEarned = new Dictionary<Food, int>();

@@ -27,12 +27,12 @@ namespace Taldatia.Agents.PlanActions.PlanActionParts
 
         public override int GetPhysicalHealthEffect()
         {
-            return (int)(0.4f*(float)Food.WeakestFood.Value);
+            return (int)(0.4f*Food.WeakestFood.Value);
         }
 
         public override int GetMentalHealthEffect()
         {
-            return (int)(0.3f*(float)Food.WeakestFood.Value);
+            return (int)(0.3f*Food.WeakestFood.Value);
         }
 
         public override int GetMoneyEffect()
