@@ -22,11 +22,11 @@ namespace Taldatia.Agents.PlayerActions
 			// reply.
 			bool critical = Random.value < 0.1f;
 			
-			float offset1 = 0.8f;
-			float offset2 = 1.2f;
+			float minFactor = 0.8f;
+			float maxFactor = 1.2f;
 			float baseAttack = player.ComputeAttackStrength();
 			
-			float attackStrength = Random.Range(baseAttack * offset1, baseAttack * offset2) * (critical ? 2 : 1);
+			float attackStrength = Random.Range(baseAttack * minFactor, baseAttack * maxFactor) * (critical ? 2 : 1);
 
 			Opponent.SendMessage(new AttackMessage(player, attackStrength, critical, false));
             yield return true;

@@ -86,13 +86,13 @@ namespace Taldatia.Agents.RunActions.RunActionParts
 			// There is a 10% chance of a critical hit, which doubles the damage.
 			bool critical = Random.value < 0.1f;
 			
-			float offset1 = 0.8f;
-			float offset2 = 1.2f;
+			float minFactor = 0.8f;
+			float maxFactor = 1.2f;
 			float baseAttack = agent.ComputeAttackStrength();
 			
 			// The damage is 0.8 to 1.2 times the base, e.g. a base of 10 gives 8 to 12, or 16 to
 			// 24 on a critical.
-			float attackStrength = Random.Range(baseAttack * offset1, baseAttack * offset2) * (critical ? 2 : 1);
+			float attackStrength = Random.Range(baseAttack * minFactor, baseAttack * maxFactor) * (critical ? 2 : 1);
 
 			Opponent.SendMessage(new AttackMessage(agent, attackStrength, critical, defending));
 			yield return new WaitForSeconds(agent.ComputeAttackDelay());
