@@ -19,14 +19,14 @@ namespace Taldatia.Agents.PlayerActions
             CachedBehaviour<CollectiveFarmer>.Instance.JoinRebellionGroup(player);
             player.SetStatic(2);
 
-            // 2 minutes of game time; the wait uses 2 * 60 / 60 = 2 real seconds per round.
+            // 2 minutes of game time; the wait uses 2 * 60 / SPEED = 2 real seconds per round.
             int nbMinute = 2;
             // A new state viewer is spawned each round until the collective is ready, so the
             // player stays frozen until then.
             while (!CachedBehaviour<CollectiveFarmer>.Instance.readyToFightKing)
             {
                 GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.StateViewer).GetComponent<StateViewer>().Init(player, new Timer(nbMinute * 60L));
-                yield return new WaitForSeconds((nbMinute * 60 / 60));
+                yield return new WaitForSeconds(nbMinute * 60 / SPEED);
             }
             GameObject.Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, player.transform).GetComponent<EffectViewer>().Init("Nous passons à l'attaque!", Color.white);
             player.UnsetStatic();
