@@ -53,12 +53,12 @@ namespace Taldatia.Agents.AISpecific
                         CachedBehaviour<InventoryViewer>.Instance.Refresh();
 
                         // Effects
-                        GameObject gameObject = Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, message.Sender.transform);
-                        EffectViewer effect = gameObject.GetComponent<EffectViewer>();
+                        GameObject canvas = Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, message.Sender.transform);
+                        EffectViewer effect = canvas.GetComponent<EffectViewer>();
                         effect.Init("+ Opinion ", Color.green, null, 0f);
 
-                        gameObject = Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, message.Sender.transform);
-                        effect = gameObject.GetComponent<EffectViewer>();
+                        canvas = Instantiate(CachedBehaviour<PrefabAccessor>.Instance.EffectCanvasPrefab, message.Sender.transform);
+                        effect = canvas.GetComponent<EffectViewer>();
                         effect.Init("- 1 ", Color.red, CachedBehaviour<InventoryViewer>.Instance.PropSprites[prop.Name], 0.5f);
                     }
                 }

@@ -19,9 +19,9 @@ namespace Taldatia.Agents.PlayerActions
 
         public AI Vendor { get; protected set; }
 
-        public BuyFoodPlayerAction(Player player, AI opponent) : base(player)
+        public BuyFoodPlayerAction(Player player, AI vendor) : base(player)
         {
-            this.Vendor = opponent;
+            this.Vendor = vendor;
         }
 
         public override IEnumerator Run()
