@@ -98,7 +98,6 @@ namespace Taldatia.Utils
 			// The original colour is captured before tinting so it can be restored when the shake
 			// ends.
 			SpriteRenderer sp = body.GetComponentInChildren<SpriteRenderer>();
-			body.GetComponent<Rigidbody2D>();
 			Color c = sp.color;
 
 			sp.color = critical ? Consts.COLOR_DARK_RED : Consts.COLOR_RED;
@@ -124,7 +123,6 @@ namespace Taldatia.Utils
 		public static void AnimateDodgeBody(GameObject body, Vector3 shotDirection, float amplitude, bool critical)
 		{
 			SpriteRenderer sp = body.GetComponentInChildren<SpriteRenderer>();
-			body.GetComponent<Rigidbody2D>();
 			// The colour is captured before flashing and written back on completion, so the body
 			// never stays grey.
 			Color c = sp.color;
