@@ -18,9 +18,7 @@ namespace Tests
 	{
 		protected static bool IsDay => Clock.Now % Clock.DAY >= Clock.MORNING;
 		protected static Vector3 At(string name) => Find<Transform>(name).position;
-		protected static float Gap(Component c, Vector3 p) => Vector2.Distance(c.transform.position, p);
 		protected static AI[] Agents => UnityEngine.Object.FindObjectsOfType<AI>();
-		protected static Farmer[] Farmers => new[] { 1, 2, 3 }.Select(i => Find<Farmer>("Fermier" + i)).ToArray();
 		protected static bool Doing<T>(AI ai) => ai.actions.Count > 0 && ai.actions[0] is T;
 
 		/// <summary>

@@ -14,8 +14,6 @@ namespace Tests
 	{
 		private static CollectiveFarmer Rebels => Find<CollectiveFarmer>("Fermiers");
 
-		private static Farmer[] Farmers => new[] { "Fermier1", "Fermier2", "Fermier3" }.Select(Find<Farmer>).ToArray();
-
 		private static string Doing(string name) => Find<AI>(name).actions.Select(a => a.GetType().Name).FirstOrDefault() ?? "-";
 
 		/// <summary>
@@ -55,7 +53,7 @@ namespace Tests
 				Run("wait 0.05");
 			}
 			Vector2 farm = Find<Building>("Ferme").transform.position;
-			Assert.All(Farmers, f => Assert.True(Vector2.Distance(f.transform.position, farm) < 0.5f, f.name + " away"));
+			Assert.All(Farmers, f => Assert.True(Gap(f, farm) < 0.5f, f.name + " away"));
 		}
 
 		/// <summary>
@@ -140,11 +138,9 @@ namespace Tests
 			foreach (Transform field in manager.transform)
 			{
 				workers.TryGetValue(field, out int count);
-				Assert.Equal(Farmers.Concat<AI>(new[] { Find<AI>("Noble") }).Count(a => a.IsStatic && Gap(a, field) < 1.6f), count);
+				Assert.Equal(Farmers.Concat<AI>(new[] { Find<AI>("Noble") }).Count(a => a.IsStatic && Gap(a, field.position) < 1.6f), count);
 			}
 		}
-
-		private static float Gap(Component c, Transform t) => Vector2.Distance(c.transform.position, t.position);
 
 		[Fact]
 		public void TheKingKilledByAPlayerNotLeadingTheRebellionIsADefeat()

@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Taldatia.Agents;
+using Taldatia.Agents.AISpecific;
 using Xunit;
 
 // The engine stand-in and the game keep static state: one game at a time
@@ -43,6 +45,10 @@ namespace Tests
 		protected static Player Player => Host.Find<Player>("Joueur");
 
 		protected static T Find<T>(string name) where T : Component => Host.Find<T>(name);
+
+		protected static Farmer[] Farmers => new[] { 1, 2, 3 }.Select(i => Find<Farmer>("Fermier" + i)).ToArray();
+
+		protected static float Gap(Component c, Vector3 p) => Vector2.Distance(c.transform.position, p);
 
 		/// <summary>
 		/// Walks the player next to the named object, along x then y
