@@ -56,7 +56,6 @@ namespace Taldatia.UI
 				item.GetComponent<Image>().sprite = PropSprites[prop.Key.Name];
 				item.GetComponentInChildren<TextMeshProUGUI>().text = prop.Key.Name + " x" + prop.Value;
 			}
-
 		}
 	}
 }

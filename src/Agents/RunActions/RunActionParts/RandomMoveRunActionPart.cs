@@ -15,8 +15,8 @@ namespace Taldatia.Agents.RunActions.RunActionParts
 
 		public override IEnumerator Run()
 		{
-			// With no duration given, waits 1 to 4 seconds. A given duration is divided by the clock's
-			// speed, so 120 waits 2 seconds.
+			// With no duration given, waits 1 to 4 seconds. A given duration is divided by the
+			// clock's speed, so 120 waits 2 seconds.
 			yield return new WaitForSeconds((float.IsNaN(duration) ? Random.Range(1f, 4f)*60 : duration) / Environment.Clock.SPEED);
 
 			HasBeenPerformed = true;
